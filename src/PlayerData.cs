@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayerData
+{
+    public int id;
+    public GameObject playerGO;
+    public int score;
+}
