@@ -476,11 +476,13 @@ public class GameManager : MonoBehaviour {
 
 			// Both full-screen textures are forced invisible every Game frame, in case a fade left
 			// them partly visible.
+			{ // braced: C# gives a switch section's locals the whole switch as their scope
 			Color col = menuScreen.GetComponent<GUITexture>().color;
 			menuScreen.GetComponent<GUITexture>().color = new Color(col.r, col.g, col.b, 0);
 
 			Color col2 = startScreen.GetComponent<GUITexture>().color;
 			startScreen.GetComponent<GUITexture>().color = new Color(col2.r, col2.g, col2.b, 0);
+			}
 
 			guiAlpha = 1.0f;
 
