@@ -55,8 +55,7 @@ public class AnimalDestroy : MonoBehaviour
             {
 
                 // bloodSpatter needs at least four entries, since indices 0 to 3 are drawn.
-                // Offsets only go in positive X and Z.
-                Instantiate(bloodSpatter[Random.Range(0, 4)], transform.position + new Vector3(Random.Range(0, bloodspatterRadius), 1, Random.Range(0, bloodspatterRadius)), Quaternion.Euler(Random.Range(0, 360), 0, Random.Range(0, 360)));
+                Instantiate(bloodSpatter[Random.Range(0, 4)], transform.position + new Vector3(Random.Range(-bloodspatterRadius, bloodspatterRadius), 1, Random.Range(-bloodspatterRadius, bloodspatterRadius)), Quaternion.Euler(Random.Range(0, 360), 0, Random.Range(0, 360)));
             }
 
             for (int a = 0; a <= gibsObjects.Length - 1; a++)
@@ -80,9 +79,9 @@ public class AnimalDestroy : MonoBehaviour
 
     void dropWeapon()
     {
-        // Draws 0 to 99; with a rate of 25, values 0 to 25 drop, 26 of 100.
+        // Draws 0 to 99; with a rate of 25, values 0 to 24 drop, 25 of 100.
         int dropPercentageValue = Random.Range(0, 100);
-        if (dropPercentageValue <= dropPercentage)
+        if (dropPercentageValue < dropPercentage)
         {
             GameObject instaniateobject = Instantiate(weaponPickUp, new Vector3(transform.position.x, 1.5f, transform.position.z),transform.rotation) as GameObject;
 

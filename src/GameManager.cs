@@ -458,7 +458,6 @@ public class GameManager : MonoBehaviour {
 			// waitingToStart stops the one-second coroutine from being started again every frame
 			// while both flags stay true during the wait.
 			if(playerPressesA[0] == true && playerPressesA[1] == true && waitingToStart == false){
-				setupGame = false;
 				playersSpawned = false;
 				StartCoroutine("StartGameAfterPause");
 				waitingToStart = true;

@@ -19,9 +19,7 @@ public class Gun : MonoBehaviour
 	}
 
     /// <summary>
-    /// Fires ShotsInBurst shots TimeInBetweenBurstShots apart, then waits ShootCooldown. The burst
-    /// timer keeps its last value, so with defaults later bursts start 0.5 + 0.25 s after the
-    /// previous burst's last shot.
+    /// Fires ShotsInBurst shots TimeInBetweenBurstShots apart, then waits ShootCooldown.
     /// </summary>
     void FixedUpdate()
     {
@@ -43,6 +41,7 @@ public class Gun : MonoBehaviour
             if (shotCount == ShotsInBurst)
             {
                 m_timeToShoot = ShootCooldown;
+                m_timetoBurst = 0;
                 shotCount = 0;
             }
 
