@@ -8,9 +8,9 @@ public class CombatTests : Play
 {
     static AnimalSpawn Spawner { get { return GameObject.Find("AnimalSpawner").GetComponent<AnimalSpawn>(); } }
 
-    static GameObject Player1Bullet()
+    static List<GameObject> Player1Bullets()
     {
-        return Host.Scene.FirstOrDefault(o => o.name == "Bullet(Clone)" && o.GetComponent<Bullet>().player == PlayerController.PLAYER.Player1);
+        return Host.Scene.Where(o => o.name == "Bullet(Clone)" && o.GetComponent<Bullet>().player == PlayerController.PLAYER.Player1).ToList();
     }
 
     [Fact]
@@ -36,7 +36,7 @@ public class CombatTests : Play
     {
         StartRound();
         GameObject bullet = null;
-        Assert.True(RunUntil(() => (bullet = Player1Bullet()) != null, 1));
+        Assert.True(RunUntil(() => (bullet = Player1Bullets().FirstOrDefault()) != null, 1));
         Assert.True(RunUntil(() => Player(0).health < 100, 5));
         Assert.Equal(80, Player(0).health);
         Assert.Equal(-50, Player(0).transform.position.x, 3);
@@ -47,7 +47,7 @@ public class CombatTests : Play
         Object.Destroy(Spawner.animalsInScene[0]);
         GameObject.Find("SpawnPoint2").transform.position = new Vector3(45, 0, -300);
         StartRound();
-        Assert.True(RunUntil(() => (bullet = Player1Bullet()) != null, 1));
+        Assert.True(RunUntil(() => (bullet = Player1Bullets().FirstOrDefault()) != null, 1));
         Scene.Run(4.9f);
         Assert.Contains(bullet, Host.Scene);
         Scene.Run(0.2f);
@@ -63,7 +63,7 @@ public class CombatTests : Play
         while (shots.Count < 6)
         {
             Host.Step(Scene.FrameTime);
-            foreach (GameObject bullet in Host.Scene.Where(o => o.name == "Bullet(Clone)" && o.GetComponent<Bullet>().player == PlayerController.PLAYER.Player1).ToList())
+            foreach (GameObject bullet in Player1Bullets())
                 if (seen.Add(bullet)) shots.Add(Time.time);
         }
         float[] gaps = { 0.25f, 0.25f, 0.5f, 0.25f, 0.25f };

@@ -105,6 +105,7 @@ namespace UnityEngine
         public new string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
+        internal MethodInfo Method(string name) { return GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic); }
 
         public T GetComponentInChildren<T>() where T : Component
         {
@@ -120,7 +121,7 @@ namespace UnityEngine
             bool received = false;
             foreach (Component c in gameObject.components.ToList())
             {
-                MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                MethodInfo m = c.Method(methodName);
                 if (m == null) continue;
                 m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
                 received = true;
@@ -186,8 +187,7 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            StartCoroutine((IEnumerator)m.Invoke(this, null));
+            StartCoroutine((IEnumerator)Method(methodName).Invoke(this, null));
         }
     }
 

@@ -150,7 +150,7 @@ namespace UnityEngine
         static void Call(MonoBehaviour b, string method, params object[] args)
         {
             if (!b.gameObject.activeInHierarchy) return;
-            MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo m = b.Method(method);
             if (m != null) m.Invoke(b, args);
         }
 
